@@ -18,17 +18,16 @@ namespace OComboSelector
         bool _isSelectedValueChanged = false;
         /// <summary>
         /// Searches nodes by display text, so when two nodes share a text, the first one met
-        /// depth-first wins. Reading it before any selection is stored throws, since the view state
-        /// entry is null.
+        /// depth-first wins. Reading it before any selection is stored gives null.
         /// </summary>
         public string SelectedText
-        { get { return ViewState["SelectedText"].ToString(); } set { EnsureChildControls(); RadTreeNode node = GetNodeByText(_treeView.Nodes, value); if (node != null) { node.Selected = true; _comboBox.Items[0].Text = value ; _comboBox.Items[0].Selected = true;  _comboBox.Text = value; _comboBox.SelectedValue = node.Value; ViewState["SelectedValue"] = node.Value; ViewState["SelectedText"] = value; } } }
+        { get { return ViewState["SelectedText"]?.ToString(); } set { EnsureChildControls(); RadTreeNode node = GetNodeByText(_treeView.Nodes, value); if (node != null) { node.Selected = true; _comboBox.Items[0].Text = value ; _comboBox.Items[0].Selected = true;  _comboBox.Text = value; _comboBox.SelectedValue = node.Value; ViewState["SelectedValue"] = node.Value; ViewState["SelectedText"] = value; } } }
 
         public string SelectedValue
         {
-            // Throws until a value has been stored, because ViewState holds no entry before the
+            // Null until a value has been stored, because ViewState holds no entry before the
             // first successful set.
-            get { return ViewState["SelectedValue"].ToString(); }
+            get { return ViewState["SelectedValue"]?.ToString(); }
             set
             {
                 EnsureChildControls();
@@ -110,15 +109,13 @@ namespace OComboSelector
             RadTreeNode ret = null;
             foreach (RadTreeNode n in nodes)
             {
-                // Depth-first search that returns the first match. Any node with children that the
-                // search passes through is expanded along the way, so even a search that finds
-                // nothing leaves those branches open.
+                // Depth-first search that returns the first match. Only the branches on the path to
+                // the match are expanded.
                 if (n.Value == value) { ret = n; break; }
                 if (n.Nodes.Count > 0)
                 {
-                    n.Expanded = true;
                     ret = GetNodeByValue(n.Nodes, value);
-                    if (ret != null) break;
+                    if (ret != null) { n.Expanded = true; break; }
                 }
             }
             
@@ -133,9 +130,8 @@ namespace OComboSelector
                 if (n.Text == value) { ret = n; break; }
                 if (n.Nodes.Count > 0)
                 {
-                    n.Expanded = true;
                     ret = GetNodeByText(n.Nodes, value);
-                    if (ret != null) break;
+                    if (ret != null) { n.Expanded = true; break; }
                 }
             }
             return ret;
@@ -143,20 +139,9 @@ namespace OComboSelector
         protected override void CreateChildControls()
         {
             base.CreateChildControls();
-           
-        }
-
-        protected override void Render(HtmlTextWriter writer)
-        {          
-            base.Render(writer);
-                        
-        }
-
-        protected override void OnInit(EventArgs e)
-        {
-            // The combo box and tree view are built here rather than in CreateChildControls, so
-            // that Items[0] and the tree exist before the property setters run.
-            _comboBox = new RadComboBox() {ID ="InternalComboBox", Width = Width };
+            // The combo box and tree view are built here, so that Items[0] and the tree exist
+            // whenever a property setter runs, even while the page is built from markup.
+            _comboBox = new RadComboBox() {ID ="InternalComboBox" };
             _treeView = new RadTreeView() { ID = "TreeView" };
             RadComboBoxItem item = new RadComboBoxItem();
             HtmlGenericControl div = new HtmlGenericControl("div");
@@ -172,6 +157,19 @@ namespace OComboSelector
             // page must provide them.
             _comboBox.OnClientDropDownOpened = "_onClientDropDownOpenedHandler";
             _treeView.OnClientNodeClicking = "_nodeClicking";
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {          
+            base.Render(writer);
+                        
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            // The box takes the control's Width here, once the markup has set it.
+            EnsureChildControls();
+            _comboBox.Width = Width;
             base.OnInit(e);
         }
 
