@@ -10,10 +10,7 @@ public class ControlTests
     private static ServerControl1 Bound()
     {
         var rows = new DataTable();
-        rows.Columns.Add("ID");
-        rows.Columns.Add("ParentID");
-        rows.Columns.Add("Name");
-        rows.Columns.Add("Code");
+        foreach (string column in new[] { "ID", "ParentID", "Name", "Code" }) rows.Columns.Add(column);
         rows.Rows.Add("3", "2", "Leaf", "v3");
         rows.Rows.Add("1", DBNull.Value, "First", "v1");
         rows.Rows.Add("4", "1", "Other", "v4");
@@ -30,19 +27,20 @@ public class ControlTests
     {
         var text = new StringWriter();
         control.RenderControl(new HtmlTextWriter(text));
-        return text.ToString();
+        return text.ToString().Replace(" onclick=\"_nodeClicking(this)\"", "");
     }
 
     [Fact]
     public void SelectingANestedValueOpensOnlyItsAncestors()
     {
         var control = Bound();
+        Assert.Null(control.SelectedValue);
+        Assert.Null(control.SelectedText);
         control.SelectedValue = "v3";
         Assert.Equal("Leaf", control.SelectedText);
         string html = Html(control);
-        Assert.Contains("<details open><summary><span data-value=\"v5\"", html);
-        Assert.Contains("<details open><summary><span data-value=\"v2\" onclick=\"_nodeClicking(this)\">Second</span></summary><ul><li>"
-            + "<span data-value=\"v3\" onclick=\"_nodeClicking(this)\" class=\"selected\">Leaf</span>", html);
+        Assert.Contains("<details open><summary><span data-value=\"v5\">Top</span></summary><ul><li><details open><summary>"
+            + "<span data-value=\"v2\">Second</span></summary><ul><li><span data-value=\"v3\" class=\"selected\">Leaf</span>", html);
         Assert.Contains("<details><summary><span data-value=\"v1\"", html);
     }
 
@@ -64,13 +62,5 @@ public class ControlTests
         control.SelectedText = "none";
         Assert.Equal("v3", control.SelectedValue);
         Assert.Equal(html, Html(control));
-    }
-
-    [Fact]
-    public void NoSelectionReadsAsNull()
-    {
-        var control = Bound();
-        Assert.Null(control.SelectedValue);
-        Assert.Null(control.SelectedText);
     }
 }

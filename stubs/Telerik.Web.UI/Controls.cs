@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
-using System.Web;
+using static System.Web.HttpUtility;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -19,30 +19,29 @@ namespace Telerik.Web.UI
         public bool Selected { get; set; }
     }
 
-    public class RadComboBoxItemCollection
+    public class RadComboBoxItemCollection : ControlCollection
     {
-        private readonly Control _owner;
-        internal RadComboBoxItemCollection(Control owner) { _owner = owner; }
-        public void Add(RadComboBoxItem item) { _owner.Controls.Add(item); }
-        public RadComboBoxItem this[int index] { get { return (RadComboBoxItem)_owner.Controls[index]; } }
+        internal RadComboBoxItemCollection(Control owner) : base(owner) { }
+        public new RadComboBoxItem this[int index] { get { return (RadComboBoxItem)base[index]; } }
     }
 
     public class RadComboBox : WebControl, IPostBackDataHandler
     {
-        public RadComboBox() { Items = new RadComboBoxItemCollection(this); }
-        public RadComboBoxItemCollection Items { get; private set; }
+        public RadComboBoxItemCollection Items { get { return (RadComboBoxItemCollection)Controls; } }
         public string Text { get; set; }
         public string SelectedValue { get; set; }
         public string EmptyMessage { get; set; }
         public bool AutoPostBack { get; set; }
         public string OnClientDropDownOpened { get; set; }
 
+        protected override ControlCollection CreateControlCollection() { return new RadComboBoxItemCollection(this); }
+
         protected override void RenderContents(HtmlTextWriter writer)
         {
             writer.Write("<input name=\"{0}\" value=\"{1}\" placeholder=\"{2}\" onclick=\"{3}(this)\" onchange=\"{4}\"/>"
-                + "<input type=\"hidden\" name=\"{0}_Value\" value=\"{5}\"/>", UniqueID, HttpUtility.HtmlAttributeEncode(Text),
-                HttpUtility.HtmlAttributeEncode(EmptyMessage), OnClientDropDownOpened,
-                AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : "", HttpUtility.HtmlAttributeEncode(Items[0].Value));
+                + "<input type=\"hidden\" name=\"{0}_Value\" value=\"{5}\"/>", UniqueID, HtmlAttributeEncode(Text),
+                HtmlAttributeEncode(EmptyMessage), OnClientDropDownOpened,
+                AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : "", HtmlAttributeEncode(Items[0].Value));
             base.RenderContents(writer);
         }
 
@@ -84,11 +83,10 @@ namespace Telerik.Web.UI
         public string DataValueField { get; set; }
         public string OnClientNodeClicking { get; set; }
 
-        /// <summary>Makes a node of each row, under the row whose ID is its parent ID, else at the root.</summary>
+        // Makes a node of each row, under the row whose ID is its parent ID, else at the root.
         public override void DataBind()
         {
             Nodes = new RadTreeNodeCollection();
-            SelectedNode = null;
             var byId = new Dictionary<string, RadTreeNode>();
             var parentIds = new List<Tuple<RadTreeNode, string>>();
             object source = DataSource is DataSet ? ((DataSet)DataSource).Tables[0] : DataSource;
@@ -120,8 +118,8 @@ namespace Telerik.Web.UI
             writer.Write("<ul>");
             foreach (RadTreeNode node in nodes)
             {
-                string span = string.Format("<span data-value=\"{0}\" onclick=\"{1}(this)\"{2}>{3}</span>", HttpUtility.HtmlAttributeEncode(node.Value),
-                    OnClientNodeClicking, node.Selected ? " class=\"selected\"" : "", HttpUtility.HtmlEncode(node.Text));
+                string span = string.Format("<span data-value=\"{0}\" onclick=\"{1}(this)\"{2}>{3}</span>", HtmlAttributeEncode(node.Value),
+                    OnClientNodeClicking, node.Selected ? " class=\"selected\"" : "", HtmlEncode(node.Text));
                 if (node.Nodes.Count == 0)
                 {
                     writer.Write("<li>" + span + "</li>");
